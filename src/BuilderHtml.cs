@@ -66,7 +66,7 @@ namespace renvedex
 
         public string DisplayName
         {
-            get { return "HTML"; }
+            get { return "html"; }
         }
 
         #region Build implementation

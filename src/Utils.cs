@@ -455,8 +455,8 @@ namespace renvedex
         {
             string filenameRelativeTo = Path.GetFullPath(absoluteFilenameRelativeTo);
             string filenameToBeRelative = Path.GetFullPath(absoluteFilinameToBeRelative);
-            Uri uri1 = new Uri("file:\\" + filenameRelativeTo);
-            Uri uri2 = new Uri("file:\\" + filenameToBeRelative);
+            Uri uri1 = new Uri(filenameRelativeTo);
+            Uri uri2 = new Uri(filenameToBeRelative);
             string ret = uri1.MakeRelativeUri(uri2).ToString();
             return ret;
         }
@@ -1008,6 +1008,19 @@ namespace renvedex
             }
         }
 
+
+        /// <summary>
+        /// Raises an event through syncTo when it is given, else on the calling thread
+        /// </summary>
+        internal static void SynchronizedInvoke(Delegate handler, Control syncTo, params object[] args)
+        {
+            if (handler == null)
+                return;
+            if (syncTo != null)
+                syncTo.Invoke(handler, args);
+            else
+                handler.DynamicInvoke(args);
+        }
 
         internal static void ShellExecute(string filename)
         {

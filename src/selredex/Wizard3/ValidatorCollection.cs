@@ -4,17 +4,6 @@ using System.Windows.Forms;
 
 namespace renvedex
 {
-    public interface IValidationLog
-    {
-        void ShowError(int valueId, string valueName, string error, string howToFix);
-    }
-
-    public interface IValidator
-    {
-        bool Validate();
-        bool Validate(IValidationLog log);
-    }
-
     public class ValidatorCollection
     {
         public void AddValidator(IValidator validator)
@@ -373,19 +362,19 @@ namespace renvedex
             Control ctrl = _firsContentPageFilenameTextbox;
             switch(valueId)
             {
-                case (int)BookContentValidator.ValueIds.FirstContentPageFilename:
+                case BookContentValidator.VALUE_FIRST_CONTENT_PAGE_FILENAME:
                     ctrl = _firsContentPageFilenameTextbox;
                     break;
 
-                case (int)BookContentValidator.ValueIds.FirstImagePageNumber:
+                case BookContentValidator.VALUE_FIRST_IMAGE_PAGE_NUMBER:
                     ctrl = _firstImagePageNumberTextbox;
                     break;
 
-                case (int)BookContentValidator.ValueIds.Page1Filename:
+                case BookContentValidator.VALUE_PAGE1_FILENAME:
                     ctrl = _page1FilenameTextbox;
                     break;
 
-                case (int)BookContentValidator.ValueIds.BookPagesPerImage:
+                case BookContentValidator.VALUE_BOOK_PAGES_PER_IMAGE:
                     ctrl = _bookPagesPerImageTextbox;
                     break;
             }
