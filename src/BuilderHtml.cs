@@ -39,12 +39,11 @@ namespace renvedex
 
             // BUILD PAGES
             InfoPage prevPage = null;
-            int oneBazedOriginalPageNumber = 1;
             foreach (InfoPage page in pageInfos)
             {
+                int oneBazedOriginalPageNumber = Utils.GetOneBazedPageNumberFromPageFilename(page.PagesFilenames[0]);
                 BuildAndSaveHtmlPages(page, oneBazedOriginalPageNumber, stateData, prevPage);
                 prevPage = page;
-                ++oneBazedOriginalPageNumber;
             }
 
 

@@ -174,15 +174,22 @@ namespace ZebraDoc.Tests
         }
 
         [Fact]
-        public void ConversionIntervalConvertsOnlyItsPages()
+        public void ConversionIntervalConvertsOnlyItsPagesUnderTheirOriginalNumbers()
         {
+            ProgramFilesBesideHost();
             WizardPersistStateData data = Settings(3);
             data.Page2_StartProcessingPageImageFile = data.Page2_PageImageFiles[1];
             data.Page2_FinishProcessingPageImageFile = data.Page2_PageImageFiles[2];
+            data.Page4_GenerateHtmlBook = true;
+            data.Page4_HtmlFirstContentPageImage = data.Page2_PageImageFiles[2];
             Log log = new Log();
             Convert(data, log);
             Assert.Empty(log.Errors);
             Assert.Equal(new[] { "page___2_", "page___3_" }, PageBitmaps(data).Select(n => n.Substring(0, 9)).Distinct());
+
+            string book = Path.Combine(data.Page4_OutputFolder, "html");
+            Assert.Contains("href=\"1/page___3_1.html\"", File.ReadAllText(Path.Combine(book, "content.html")));
+            Assert.True(File.Exists(Path.Combine(book, "1", "page___3_1.html")));
         }
 
         [Fact]
