@@ -115,9 +115,10 @@ namespace renvedex
             pbPreview.Image = null;
             if (old != null)
                 old.Dispose();
-            if (SelectedFile.Length > 0)
+            string file = SelectedFile;
+            if (file.Length > 0)
             {
-                using (Image img = Image.FromFile(SelectedFile))
+                using (Image img = Image.FromFile(file))
                     pbPreview.Image = new Bitmap(img);
             }
         }
