@@ -86,7 +86,7 @@ namespace renvedex
                     FormToShow.ShowDialog();
                 }
             }
-            else
+            else if (_pageIndexToShow != PAGE_INDEX_EXIT)
             {
                 RunCommandLine();
             }

@@ -139,9 +139,23 @@ namespace ZebraDoc.Tests
             Assert.False(Directory.Exists(data.Page4_OutputFolder));
         }
 
-        static string RunConsole(string settings)
+        [Fact]
+        public void RefusedConsoleStartPrintsAndConvertsNothing()
+        {
+            WizardPersistStateData data = Settings(1);
+            string settings = Path.Combine(NewFolder(), "settings.xml");
+            using (StreamWriter writer = new StreamWriter(settings))
+                new XmlSerializer(typeof(WizardPersistStateData)).Serialize(writer, data);
+
+            Assert.Equal("", RunConsole(settings, true));
+            Assert.False(Directory.Exists(data.Page4_OutputFolder));
+        }
+
+        static string RunConsole(string settings, bool refused = false)
         {
             WizardState ws = BehindLicenceCheck(settings, true);
+            if (refused)
+                ws.Cancel();   // as the constructor leaves a start that the licence check refused
             TextWriter console = Console.Out;
             StringWriter output = new StringWriter();
             Console.SetOut(output);
