@@ -640,6 +640,7 @@ public class FrmPage3: FrmBase {
 		pbarOverall.Value = 0;
 		lblCurrentOperation.Text = "Current operation: initializing";
 		pbarCurrentOperation.Value = 0;
+		ShowProgress(true);
 	}
 
 	private void segmenter_OverallFinished(
@@ -1107,7 +1108,6 @@ public class FrmPage3: FrmBase {
 		this.tabMain.SelectedIndex = 0;
 		this.tabMain.Size = new System.Drawing.Size(750, 481);
 		this.tabMain.TabIndex = 13;
-		this.tabMain.Visible = false;
 		this.tabMain.SelectedIndexChanged += new System.EventHandler(this.tabMain_SelectedIndexChanged);
 		// 
 		// tabPage1
@@ -2065,7 +2065,6 @@ public class FrmPage3: FrmBase {
 		this.pnlResultMainContent.Name = "pnlResultMainContent";
 		this.pnlResultMainContent.Size = new System.Drawing.Size(742, 455);
 		this.pnlResultMainContent.TabIndex = 16;
-		this.pnlResultMainContent.Visible = false;
 		// 
 		// cbReadPosition
 		// 

@@ -67,6 +67,21 @@ namespace ZebraDoc.Tests
         }
 
         [Fact]
+        public void TabsFollowTheWindowOnceTheModelPageIsAnalysed()
+        {
+            string[] pages;
+            using (FrmPage3 page = OpenStep2(out pages))
+            {
+                TabControl tabs = Get<TabControl>(page, "tabMain");
+                Panel preview = Get<Panel>(page, "pnlResultMainContent");
+                Assert.True(tabs.Right < page.ClientSize.Width && tabs.Bottom < Get<Button>(page, "btnNext").Top);
+                page.Width += 100;
+                Assert.True(tabs.Right < page.ClientSize.Width);
+                Assert.True(preview.Width <= preview.Parent.ClientSize.Width);
+            }
+        }
+
+        [Fact]
         public void UniteWordsJoinsOnlyWordsCloserOnTheTargetThanTheUniteInterval()
         {
             Rectangle line = new Rectangle(0, 0, 200, 12);
