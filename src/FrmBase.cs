@@ -45,6 +45,16 @@ namespace renvedex
         }
 
         /// <summary>
+        /// Windows gives a modal page closed by Close() the DialogResult Cancel, which ends the wizard; Mono leaves None
+        /// </summary>
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            if (Modal && DialogResult == DialogResult.None)
+                DialogResult = DialogResult.Cancel;
+            base.OnFormClosing(e);
+        }
+
+        /// <summary>
         /// Validates the page's values, marking the invalid ones
         /// </summary>
         public virtual bool ValidateData()

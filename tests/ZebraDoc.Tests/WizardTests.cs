@@ -47,6 +47,44 @@ namespace ZebraDoc.Tests
         }
 
         [Fact]
+        public void RegisterOnAPageStoresTheKeyAndEndsTheWizard()
+        {
+            WizardState ws = BehindLicenceCheck("");
+            int pageClicks = 0;
+            bool clicking = false;
+            Timer user = new Timer { Interval = 100 };
+            user.Tick += delegate
+            {
+                Form page = Get<Form>(ws, "_formToShow");
+                FrmEnterKey key = Application.OpenForms.OfType<FrmEnterKey>().FirstOrDefault(f => f.Visible);
+                Form message = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f != page && f != key);
+                if (key != null)
+                {
+                    key.Controls["tbKey"].Text = "PAGE-KEY";
+                    ((Button)key.Controls["btnOK"]).PerformClick();
+                }
+                else if (message != null)
+                {
+                    message.Close();   // "Thank your for registering"
+                }
+                else if (page != null && page.Visible && !clicking)
+                {
+                    // Register's dialogs run their own loops, outside this tick; Cancel ends a page that came back
+                    clicking = true;
+                    string button = pageClicks++ == 0 ? "btnRegister" : "btnCancel";
+                    page.BeginInvoke((Action)delegate { ((Button)page.Controls[button]).PerformClick(); clicking = false; });
+                }
+            };
+            user.Start();
+            ws.RunApplication();
+            user.Stop();
+
+            Assert.Equal(1, pageClicks);
+            Assert.Null(ws.FormToShow);
+            Assert.Equal("PAGE-KEY", Registry.GetValue(@"HKEY_CURRENT_USER\Software\ZebraDoc DJVU converter\1.0", "Key", null));
+        }
+
+        [Fact]
         public void WizardMovesNextAndBackAndRestoresTheSettingsAtTheLastStep()
         {
             string[] settingsFiles = { Utils.MakeFileNameInStartupDir("conversion_settings.xml"), Utils.MakeFileNameInStartupDir("ui_settings.xml") };
