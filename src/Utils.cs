@@ -1028,6 +1028,12 @@ namespace renvedex
                 System.Diagnostics.Process browserProcess = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(filename) { UseShellExecute = true });
             }
             catch (System.Exception) {
+                // Mono starts no handler for a document or a folder: the desktop's opener on Linux
+                try {
+                    System.Diagnostics.Process.Start("xdg-open", "\"" + filename + "\"");
+                }
+                catch (System.Exception) {
+                }
             }
         }
 
