@@ -112,9 +112,7 @@ namespace ZebraDoc.Tests
         public void ConsoleConvertsASavedSettingsFile()
         {
             WizardPersistStateData data = Settings(2);
-            string settings = Path.Combine(NewFolder(), "settings.xml");
-            using (StreamWriter writer = new StreamWriter(settings))
-                new XmlSerializer(typeof(WizardPersistStateData)).Serialize(writer, data);
+            string settings = SaveSettings(data);
 
             string output = RunConsole(settings);
             Assert.Contains("Settings file: " + settings, output);
@@ -129,9 +127,7 @@ namespace ZebraDoc.Tests
         {
             WizardPersistStateData data = Settings(1);
             data.Page2_PageImageFiles.Clear();
-            string settings = Path.Combine(NewFolder(), "settings.xml");
-            using (StreamWriter writer = new StreamWriter(settings))
-                new XmlSerializer(typeof(WizardPersistStateData)).Serialize(writer, data);
+            string settings = SaveSettings(data);
 
             string output = RunConsole(settings);
             Assert.Contains("Error     : No page images specified for conversion", output);
@@ -143,12 +139,21 @@ namespace ZebraDoc.Tests
         public void RefusedConsoleStartPrintsAndConvertsNothing()
         {
             WizardPersistStateData data = Settings(1);
-            string settings = Path.Combine(NewFolder(), "settings.xml");
-            using (StreamWriter writer = new StreamWriter(settings))
-                new XmlSerializer(typeof(WizardPersistStateData)).Serialize(writer, data);
+            string settings = SaveSettings(data);
 
             Assert.Equal("", RunConsole(settings, true));
             Assert.False(Directory.Exists(data.Page4_OutputFolder));
+        }
+
+        /// <summary>
+        /// Saves the settings as the wizard does, for the console; returns the file
+        /// </summary>
+        static string SaveSettings(WizardPersistStateData data)
+        {
+            string settings = Path.Combine(NewFolder(), "settings.xml");
+            using (StreamWriter writer = new StreamWriter(settings))
+                new XmlSerializer(typeof(WizardPersistStateData)).Serialize(writer, data);
+            return settings;
         }
 
         static string RunConsole(string settings, bool refused = false)
