@@ -91,7 +91,7 @@ namespace renvedex
 
                 foreach (RectArea area in Areas)
                 {
-                    string mapArea = string.Format ("<area shape=\"rect\" coords=\"{0},{1},{2},{3}\" href=\"{4}\"\r\n",
+                    string mapArea = string.Format ("<area shape=\"rect\" coords=\"{0},{1},{2},{3}\" href=\"{4}\">\r\n",
                         area.Rectangle.Left,
                         area.Rectangle.Top,
                         area.Rectangle.Right,
@@ -155,6 +155,7 @@ namespace renvedex
                 Utils.GetHtmlImagePartFileName(stateData, oneBazedOriginalPageNumber, oneBazedGeneratedPageNumber, 
                     idx, out fullFilename, out relFilename);
                 bitmaps[idx].Save(fullFilename, System.Drawing.Imaging.ImageFormat.Gif);
+                bitmaps[idx].Dispose();
                 relativeImagesFilenames.Add(relFilename);  // just to the filename without the folder
             }
 
@@ -187,6 +188,7 @@ namespace renvedex
                     }
                 }
             }
+            existingBitmap.Dispose();
 
             return subPartWidth;
         }
@@ -411,7 +413,7 @@ namespace renvedex
             VisitCellsRotated(numOfCells, stateData.Page3_RotationAngleCCWPositive,
                 delegate(int oneBazedIterationNumber, int xPosition, int yPosition, int lineScanNumber)
                 {
-                    int startingPage = numOfPagesPerCell * oneBazedIterationNumber;
+                    int startingPage = numOfPagesPerCell * (oneBazedIterationNumber - 1) + 1;
 
                     string pagescan = "__" + lineScanNumber.ToString() + "__";
                     htmlMainNavigationTemplate = htmlMainNavigationTemplate.Replace(pagescan, startingPage.ToString());

@@ -248,7 +248,7 @@ namespace renvedex
 			// 
 			// FrmAddDevice
 			// 
-			this.AcceptButton = btnCancle;
+			this.AcceptButton = this.btnOK;
 			this.AutoScaleDimensions = new System.Drawing.SizeF( 6F, 13F );
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.CancelButton = btnCancle;

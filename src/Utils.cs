@@ -641,12 +641,16 @@ namespace renvedex
 
         public static Rectangle Include(ref Rectangle r, int x, int y)
         {
-            if (x < r.X)
+            if (x < r.X) {
+                r.Width += r.X - x;
                 r.X = x;
+            }
             if (x > r.Right)
                 r.Width = x - r.X + 1;
-            if (y < r.Top)
+            if (y < r.Top) {
+                r.Height += r.Top - y;
                 r.Y = y;
+            }
             if (y > r.Bottom)
                 r.Height = y - r.Y + 1;
 

@@ -195,7 +195,6 @@ namespace renvedex
             {
                 ShowConversionUI(ConversionUIState.Cancelling);
                 _batchProcessor.Stop();
-                _batchProcessor = null;
             }
         }
 

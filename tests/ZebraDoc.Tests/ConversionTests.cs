@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
@@ -20,7 +21,7 @@ namespace ZebraDoc.Tests
     /// </summary>
     public class ConversionTests
     {
-        class Log : ILog
+        internal class Log : ILog
         {
             public List<Exception> Errors = new List<Exception>();
 
@@ -88,6 +89,16 @@ namespace ZebraDoc.Tests
                 Assert.All(data.Page2_PageImageFiles, file => Assert.Contains("Processing: " + file, log));
                 Assert.Equal("html", results.Items[0].Text);
                 Assert.True(File.Exists(results.Items[0].SubItems[1].Text));
+
+                // Stop clicked while the run's end waits for the window: that end, raised after it, still ends the run
+                BatchProcessor batch = new BatchProcessor();
+                Set(page, "_batchProcessor", batch);
+                Call(page, "ConnectToBatchProcessorEvents", batch, true);
+                Set(batch, "_finished", 1);
+                start.PerformClick();
+                Get<Delegate>(batch, "OverallFinished").DynamicInvoke();
+                Assert.Null(Get<BatchProcessor>(page, "_batchProcessor"));
+                Assert.Null(Get<Delegate>(batch, "OverallFinished"));
             }
 
             // every link resolves but the first page's previous and the last page's next,
@@ -106,6 +117,14 @@ namespace ZebraDoc.Tests
             string lastPage = Path.GetFileNameWithoutExtension(PageBitmaps(data).Last()) + ".html";
             Assert.Equal(new[] { "page___1_1.html __prevpage__", lastPage + " __nextpage__" }, unresolved.OrderBy(l => l).ToArray());
             Assert.Contains("href=\"1/page___2_1.html\"", File.ReadAllText(Path.Combine(book, "content.html")));
+
+            // each go-to cell shows the first page of its detail page; the page's image map closes its area tags
+            string gotoMain = File.ReadAllText(Path.Combine(book, "gotopage.html"));
+            Assert.Contains("\"gotopage_detail__1.html\">1<", gotoMain);
+            Assert.Contains("\"gotopage_detail__2.html\">65<", gotoMain);
+            string map = (string)typeof(BuilderHtml).GetMethod("MakePageImageMap", BindingFlags.NonPublic | BindingFlags.Static)
+                .Invoke(null, new object[] { data, "prev.html", "overview.html", "content.html" });
+            Assert.Equal(4, Regex.Matches(map, "<area [^<>]*>").Count);
         }
 
         [Fact]

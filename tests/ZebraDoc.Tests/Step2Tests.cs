@@ -109,11 +109,52 @@ namespace ZebraDoc.Tests
         }
 
         [Fact]
+        public void RendererTakesInAWordOutsideAnyParagraphAndTheWholeExceptionPage()
+        {
+            // the second word's line lies above and left of the paragraph, in none
+            List<SRegion> regions = new List<SRegion>
+            {
+                new SRegion(new Rectangle(50, 50, 150, 40), SRegionType.Paragraph, 0, null),
+                new SRegion(new Rectangle(50, 50, 150, 12), SRegionType.Line, 1, null),
+                new SRegion(new Rectangle(50, 50, 40, 12), SRegionType.Word, 2, null),
+                new SRegion(new Rectangle(0, 0, 200, 12), SRegionType.Line, 3, null),
+                new SRegion(new Rectangle(0, 0, 40, 12), SRegionType.Word, 4, null),
+            };
+            Utils.BindNextAndParents(regions);
+            foreach (bool isException in new[] { false, true })
+            {
+                Renderer.InfoRender render = new Renderer.InfoRender(new Bitmap(200, 100), isException, regions, new InfoPage(""),
+                    new DisplayInfo(480, 640, 55, 75), 1.0, 1.0, 10, 10, 6, new int[4], 0, false, new FilterImages(false), true, false);
+                ConversionTests.Log log = new ConversionTests.Log();
+                bool finished = false;
+                Renderer renderer = new Renderer();
+                renderer.OverallFinished += delegate { finished = true; };
+                renderer.RenderPages(null, render, log);
+                Assert.True(PumpUntil(() => finished));
+                Assert.Empty(log.Errors);
+                Assert.Equal(isException ? new Size(200, 90) : new Size(480, 640), render.GeneratedPage.PageBitmaps.Single().Size);
+            }
+        }
+
+        [Fact]
+        public void ImageFilterSizeOutOfRangeIsInvalidWithoutALog()
+        {
+            ImageFilterValidator validator = new ImageFilterValidator(delegate(out int width, out int height, out bool enabled)
+            {
+                width = 1;
+                height = 0;
+                enabled = true;
+            });
+            Assert.False(validator.Validate());
+        }
+
+        [Fact]
         public void AddedDeviceFillsTheTargetDisplay()
         {
             string[] pages;
             using (FrmPage3 page = OpenStep2(out pages))
             {
+                string name = "Reader X";
                 System.Windows.Forms.Timer dialogs = new System.Windows.Forms.Timer { Interval = 100 };
                 dialogs.Tick += delegate
                 {
@@ -121,14 +162,24 @@ namespace ZebraDoc.Tests
                     if (dialog == null)
                         return;
                     dialog.TargetDisplay = new DisplayInfo(600, 800, 90, 120);
-                    dialog.Controls.Find("tbDeviceName", true)[0].Text = "Reader X";
-                    ((Button)dialog.Controls["btnOK"]).PerformClick();
+                    Control deviceName = dialog.Controls.Find("tbDeviceName", true)[0];
+                    deviceName.Text = name;
+                    if (name == "Reader X")
+                        ((Button)dialog.Controls["btnOK"]).PerformClick();
+                    else
+                    {
+                        deviceName.Focus();
+                        Call(deviceName, "ProcessDialogKey", Keys.Enter);   // the user confirms with Enter in the name box
+                    }
                 };
                 dialogs.Start();
+                Call(page, "btnAddDevice_Click", page, EventArgs.Empty);
+                name = "Reader Y";
                 Call(page, "btnAddDevice_Click", page, EventArgs.Empty);
                 dialogs.Stop();
 
                 Assert.Contains("Reader X", page.DeviceLibrary.Select(d => d.ModelName));
+                Assert.Contains("Reader Y", page.DeviceLibrary.Select(d => d.ModelName));
                 page.SelectedDeviceModel = "Reader X";
                 Assert.Equal("Reader X", page.SelectedDeviceModel);
                 DisplayInfo display = page.TargetDisplay;

@@ -488,7 +488,7 @@ namespace renvedex
       {
         return false;
       }
-      if (nextWord.Parent == null)
+      if (nextWord.Parent == null || nextWord.Parent.Parent == null)
       {
         return false;
       }

@@ -455,8 +455,8 @@ namespace renvedex
 					return isValid;
 				}
 
-				isValid = (_width == 0 || _widthValidator.Validate(_log)) &&
-							(_height == 0 || _heightValidator.Validate(_log));
+				isValid = (_width == 0 || (showError ? _widthValidator.Validate(_log) : _widthValidator.Validate())) &&
+							(_height == 0 || (showError ? _heightValidator.Validate(_log) : _heightValidator.Validate()));
 			}
 			finally
 			{
