@@ -133,7 +133,7 @@ namespace renvedex
             
             // next
             rect = CreateRotatedRectangle(halfWidth, halfHeight, halfWidth, halfHeight, stateData);
-            builder.Areas.Add(new RectArea(rect, "__nextpage__"));
+            builder.Areas.Add(new RectArea(rect, Constants.HtmlNextPagePlaceHolder));
 
             return builder.BuildImageMapTag();
         }
@@ -238,7 +238,7 @@ namespace renvedex
                 {
                     string nextPageName = Utils.GetHtmlPageFileNameRelativeTo(prevPageAbsoluteFilename, pageAbsoluteFilename);
 
-                    prevPageHtml = prevPageHtml.Replace("__nextpage__", nextPageName);
+                    prevPageHtml = prevPageHtml.Replace(Constants.HtmlNextPagePlaceHolder, nextPageName);
 
                     Utils.WriteStringToFile(prevPageAbsoluteFilename, prevPageHtml);
 
@@ -258,7 +258,7 @@ namespace renvedex
 
                 // Process the template
                 //
-                string pageHtml = htmlPageTemplate.Replace("__page_width__",
+                string pageHtml = htmlPageTemplate.Replace(Constants.HtmlPageWidthPixelsPlaceHolder,
                     (subpartWidth * 2).ToString() + "px");
 
                 // insert img tags
@@ -280,7 +280,7 @@ namespace renvedex
                 }
                 if (sPrevRelFilename != null)
                 {
-                    pageHtml = pageHtml.Replace("__prevpage__", sPrevRelFilename);
+                    pageHtml = pageHtml.Replace(Constants.HtmlPrevPagePlaceHolder, sPrevRelFilename);
                 }
 
                 prevPageAbsoluteFilename = pageAbsoluteFilename;
@@ -405,10 +405,10 @@ namespace renvedex
             int cellHeight = tdisp.HeightPixels / numOfCells;
 
         
-            htmlMainNavigationTemplate = htmlMainNavigationTemplate.Replace("__cell_width__", cellWidth.ToString());
-            htmlMainNavigationTemplate = htmlMainNavigationTemplate.Replace("__cell_height__", cellHeight.ToString());
-            htmlMainNavigationTemplate = htmlMainNavigationTemplate.Replace("__display_width__", tdisp.WidthPixels.ToString());
-            htmlMainNavigationTemplate = htmlMainNavigationTemplate.Replace("__display_height__", tdisp.HeightPixels.ToString());
+            htmlMainNavigationTemplate = htmlMainNavigationTemplate.Replace(Constants.HtmlGotoPageCellWidthPlaceholder, cellWidth.ToString());
+            htmlMainNavigationTemplate = htmlMainNavigationTemplate.Replace(Constants.HtmlGotoPageCellHeightPlaceholder, cellHeight.ToString());
+            htmlMainNavigationTemplate = htmlMainNavigationTemplate.Replace(Constants.HtmlGotoPageDisplayWidthPlaceholder, tdisp.WidthPixels.ToString());
+            htmlMainNavigationTemplate = htmlMainNavigationTemplate.Replace(Constants.HtmlGotoPageDisplayHeightPlaceholder, tdisp.HeightPixels.ToString());
 
             VisitCellsRotated(numOfCells, stateData.Page3_RotationAngleCCWPositive,
                 delegate(int oneBazedIterationNumber, int xPosition, int yPosition, int lineScanNumber)
@@ -453,10 +453,10 @@ namespace renvedex
                 cellWidth = tdisp.WidthPixels / tempint;
                 cellHeight = tdisp.HeightPixels / tempint;
                 // this is because there are 16 squares (cells) on the main page, and every square is further subdivided into 16.
-                htmlGotoPageDetailTemplate = htmlGotoPageDetailTemplate.Replace("__cell_width__",cellWidth.ToString());
-                htmlGotoPageDetailTemplate = htmlGotoPageDetailTemplate.Replace("__cell_height__", cellHeight.ToString());
-                htmlGotoPageDetailTemplate = htmlGotoPageDetailTemplate.Replace("__display_width__", tdisp.WidthPixels.ToString());
-                htmlGotoPageDetailTemplate = htmlGotoPageDetailTemplate.Replace("__display_height__", tdisp.HeightPixels.ToString());
+                htmlGotoPageDetailTemplate = htmlGotoPageDetailTemplate.Replace(Constants.HtmlGotoPageCellWidthPlaceholder,cellWidth.ToString());
+                htmlGotoPageDetailTemplate = htmlGotoPageDetailTemplate.Replace(Constants.HtmlGotoPageCellHeightPlaceholder, cellHeight.ToString());
+                htmlGotoPageDetailTemplate = htmlGotoPageDetailTemplate.Replace(Constants.HtmlGotoPageDisplayWidthPlaceholder, tdisp.WidthPixels.ToString());
+                htmlGotoPageDetailTemplate = htmlGotoPageDetailTemplate.Replace(Constants.HtmlGotoPageDisplayHeightPlaceholder, tdisp.HeightPixels.ToString());
 
                 int startPageNumber = (cellIdx - 1) * numOfPagesPerCell + 1;
       
@@ -573,7 +573,7 @@ namespace renvedex
                 string relativePathTocontentHtmlStartPage = Utils.GetHtmlPageFileNameRelativeTo(toFileName, absolutePathTocontentHtmlStartPage);
 
                 string htmlTemplate = Utils.GetHtmlContentTemplate();
-                htmlContent = htmlTemplate.Replace("__first_content_page__", relativePathTocontentHtmlStartPage);
+                htmlContent = htmlTemplate.Replace(Constants.HtmlContentFirstPagePlaceHolder, relativePathTocontentHtmlStartPage);
             }
 
             Utils.WriteStringToFile(toFileName, htmlContent);

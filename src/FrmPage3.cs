@@ -162,7 +162,7 @@ public class FrmPage3: FrmBase {
 		_validators.AddValidator(new ValidatorTextboxInt(tbTargetWidthPx, errorProvider, new TargetDisplaySizeWidthPxValidator(null)));
 		_validators.AddValidator(new ValidatorTextboxInt(tbTargetHeightPx, errorProvider, new TargetDisplaySizeHeightPxValidator(null)));
 
-		_valueTextZoom = new UIValue<int>(100, new ValidatorTextboxInt(tbTextZoom, errorProvider, new TextZoomValidator(null)));
+		_valueTextZoom = new UIValue<int>(Defaults.Init_Page3_TextGrowPercents, new ValidatorTextboxInt(tbTextZoom, errorProvider, new TextZoomValidator(null)));
 		_validators.AddValidator(_valueTextZoom);
 
 		_validators.AddValidator(new Validator_Page3_Margins(MarginValid, errorProvider, tbMargins));
@@ -337,14 +337,14 @@ public class FrmPage3: FrmBase {
 		get {
 			int index = cmbTargetDeviceModel.SelectedIndex;
 			if (index < 0) {
-				return "Not specified";
+				return Constants.DeviceModelNotSpecified;
 			}
 			if (cmbTargetDeviceModel.Items[index] is DeviceInfo) {
 				DeviceInfo info = (DeviceInfo)cmbTargetDeviceModel.Items[index];
 				return info.ModelName;
 			}
 			else {
-				return "Not specified";
+				return Constants.DeviceModelNotSpecified;
 			}
 		}
 		set {

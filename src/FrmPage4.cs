@@ -66,7 +66,7 @@ namespace renvedex
 
             public InfoImgSample(ImageFormat imgFormat, Label sizeLabel, RadioButton selectRbtn)
             {
-                Filename = "html_sample_image" + ImageFormatToExtension(imgFormat);
+                Filename = Constants.HtmlImgSampleFilename + ImageFormatToExtension(imgFormat);
                 Filename = Utils.MakeFileNameInStartupDir(Filename);
                 ImgFormat = imgFormat;
                 _sizeLabel = sizeLabel;
@@ -590,7 +590,7 @@ namespace renvedex
             //
             InitializeComponent();
 
-            linkDjvuLibre.Links.Add(0, linkDjvuLibre.Text.Length, "http://sourceforge.net/project/downloading.php?group_id=32953&filename=DjVuLibre%2BDjView-3.5.21%2B4.4-Setup.exe&a=78624928");
+            linkDjvuLibre.Links.Add(0, linkDjvuLibre.Text.Length, Constants.DownloadDjvuLibreLink);
             ifpFilesPreview.AcceptFileDrop = false;
             ifpFilesPreview.MultiSelect = false;
             ifpFilesPreview.ProcessKeys = false;
@@ -681,7 +681,7 @@ namespace renvedex
                 int v;
                 bool res = Int32.TryParse(tbHtmlFirstImagePrintedPageNumber.Text, out v);
                 if (!res)
-                    return 1;
+                    return Defaults.BookContentFirstImagePageNumber;
                 return v;
             }
             set { tbHtmlFirstImagePrintedPageNumber.Text = value.ToString(); }
@@ -694,7 +694,7 @@ namespace renvedex
                 int v;
                 bool res = Int32.TryParse(tbPrintedPagesPerImage.Text, out v);
                 if (!res)
-                    return 1;
+                    return Defaults.BookContentPagesPerImage;
                 return v;
             }
             set { tbPrintedPagesPerImage.Text = value.ToString(); }
@@ -730,7 +730,7 @@ namespace renvedex
             set
             {
                 if (value.Length == 0)
-                    value = Path.Combine(Path.GetDirectoryName(_wizardState.PersistState.StateData.Page2_PageImageFiles[0]), "tiny_reader_output");
+                    value = Path.Combine(Path.GetDirectoryName(_wizardState.PersistState.StateData.Page2_PageImageFiles[0]), Constants.DefaultOutputFolder);
                 tbFolder.Text = value;
             }
         }

@@ -167,7 +167,7 @@ namespace renvedex
 
             // add appropriate next page href to the last of generated pages
             string relativeHtmlPage = Utils.GetHtmlPageFileNameRelativeTo(GeneratedHtmlPagesFileNames[GeneratedHtmlPagesFileNames.Count - 1], nextPage.GetFirstGeneratedHtmlPage());
-            Utils.ReplaceInFile(GeneratedHtmlPagesFileNames[GeneratedHtmlPagesFileNames.Count - 1], "__nextpage__", relativeHtmlPage);
+            Utils.ReplaceInFile(GeneratedHtmlPagesFileNames[GeneratedHtmlPagesFileNames.Count - 1], Constants.HtmlNextPagePlaceHolder, relativeHtmlPage);
         }
 
         public void SetPrevPage(InfoPage prevPage)
@@ -180,7 +180,7 @@ namespace renvedex
 
             // add appropriate prev page href to the first of generated pages
             string onlyFileNameHtml = System.IO.Path.GetFileName(prevPage.GetLastGeneratedHtmlPage());
-            Utils.ReplaceInFile(GeneratedHtmlPagesFileNames[0], "__prevpage__", onlyFileNameHtml);
+            Utils.ReplaceInFile(GeneratedHtmlPagesFileNames[0], Constants.HtmlPrevPagePlaceHolder, onlyFileNameHtml);
         }
         #endregion
 

@@ -251,14 +251,14 @@ namespace renvedex
 
         public static string GetOutputPdfFileName(WizardPersistStateData stateData, IOutputBuilder builder)
         {
-            string pdfFileName = Path.Combine(GetOutputFolder(stateData, builder), "output.pdf");
+            string pdfFileName = Path.Combine(GetOutputFolder(stateData, builder), Constants.PdfFileName);
             return pdfFileName;
         }
 
 
         public static string GetOutputDjvuFileName(WizardPersistStateData stateData, IOutputBuilder builder)
         {
-            string djvuFileName = Path.Combine(GetOutputFolder(stateData, builder), "output.djvu");
+            string djvuFileName = Path.Combine(GetOutputFolder(stateData, builder), Constants.DjvuFileName);
             return djvuFileName;
         }
 
@@ -303,12 +303,12 @@ namespace renvedex
 
         public static string GetHtmlImagesFolder(WizardPersistStateData stateData, IOutputBuilder builder)
         {
-            return Path.Combine(GetOutputFolder(stateData, builder), "images");
+            return Path.Combine(GetOutputFolder(stateData, builder), Constants.HtmlPageImagesFolderName);
         }
 
         public static string GetHtmlCssFolder(WizardPersistStateData stateData, IOutputBuilder builder)
         {
-            return Path.Combine(GetOutputFolder(stateData, builder), "css");
+            return Path.Combine(GetOutputFolder(stateData, builder), Constants.HtmlCssFolderName);
         }
 
         public static string GetHtmlCssFile()
@@ -425,12 +425,12 @@ namespace renvedex
         public static void GetHtmlImagePartFileName(WizardPersistStateData stateData, int oneBazedOriginalPageNumber, int oneBazedGeneratedPageNumber, int zeroBazedPartNumber, out string imgFilename, out string imgRelativeFilename)
         {
             imgFilename = GetImagePartName(oneBazedOriginalPageNumber, oneBazedGeneratedPageNumber, zeroBazedPartNumber + 1);
-            int oneBazedPageNumber = ((oneBazedOriginalPageNumber - 1) / 3) + 1;
+            int oneBazedPageNumber = ((oneBazedOriginalPageNumber - 1) / Constants.HtmlOriginalPagesPerImageFolder) + 1;
             string strPageNumber = oneBazedPageNumber.ToString();
-            imgRelativeFilename = string.Format("../{0}/{1}/{2}", "images", strPageNumber, imgFilename);
+            imgRelativeFilename = string.Format("../{0}/{1}/{2}", Constants.HtmlPageImagesFolderName, strPageNumber, imgFilename);
 
-            string folderMain = Path.Combine(stateData.Page4_OutputFolder, "html");
-            string folder = Path.Combine(folderMain, "images");
+            string folderMain = Path.Combine(stateData.Page4_OutputFolder, Constants.HtmlOutputFolderName);
+            string folder = Path.Combine(folderMain, Constants.HtmlPageImagesFolderName);
             folder = Path.Combine(folder, strPageNumber);
             if (!Directory.Exists(folder)) {
                 Directory.CreateDirectory(folder);
@@ -441,8 +441,8 @@ namespace renvedex
         public static void GetHtmlPageFileName(WizardPersistStateData stateData, int oneBazedOriginalPageNumber, int oneBazedGeneratedPageNumber, bool createDirIfNotExist, out string filename, out string relativeFilename)
         {
             relativeFilename = GetPageHtmlFileName(oneBazedOriginalPageNumber, oneBazedGeneratedPageNumber);
-            filename = Path.Combine(stateData.Page4_OutputFolder, "html");
-            int oneBazedPageNumber = ((oneBazedOriginalPageNumber - 1) / 10) + 1;
+            filename = Path.Combine(stateData.Page4_OutputFolder, Constants.HtmlOutputFolderName);
+            int oneBazedPageNumber = ((oneBazedOriginalPageNumber - 1) / Constants.HtmlOriginalPagesPerHtmlFolder) + 1;
             string strPageNumber = oneBazedPageNumber.ToString();
             filename = Path.Combine(filename, strPageNumber);
             if (createDirIfNotExist && !Directory.Exists(filename)) {
@@ -851,16 +851,16 @@ namespace renvedex
         {
             string unit = "";
             long temp = fileSize;
-            if (fileSize < 1024 * 1024) {
-                temp = fileSize / 1024;
+            if (fileSize < Constants.BYTES_PER_M) {
+                temp = fileSize / Constants.BYTES_PER_K;
                 unit = "KB";
             }
-            else if (fileSize < 1024 * 1024 * 1024) {
-                temp = fileSize / (1024 * 1024);
+            else if (fileSize < Constants.BYTES_PER_G) {
+                temp = fileSize / Constants.BYTES_PER_M;
                 unit = "MB";
             }
             else {
-                temp = fileSize / (1024 * 1024 * 1024);
+                temp = fileSize / Constants.BYTES_PER_G;
                 unit = "G";
             }
             return temp + " " + unit;
@@ -876,7 +876,7 @@ namespace renvedex
                 }
                 ++count;
             }
-            return -1;
+            return INDEX_NOTFOUND;
         }
 
         public static IEnumerable<InfoPage> LoadInfoPages(WizardPersistStateData stateData)

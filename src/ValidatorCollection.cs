@@ -327,7 +327,7 @@ namespace renvedex
                     parsed = int.TryParse(_firstImagePageNumberTextbox.Text, out _firstImagePageNumber);
                     if (!parsed)
                     {
-                        ShowError(2, "", "The string entered is not a number", "Please enter an integer number");
+                        ShowError(BookContentValidator.VALUE_FIRST_IMAGE_PAGE_NUMBER, "", "The string entered is not a number", "Please enter an integer number");
                         isValid = false;
                         return isValid;
                     }
@@ -336,7 +336,7 @@ namespace renvedex
                 parsed = int.TryParse(_bookPagesPerImageTextbox.Text, out _bookPagesPerImage);
                 if (!parsed)
                 {
-                    ShowError(3, "", "The string entered is not a number", "Please enter an integer number");
+                    ShowError(BookContentValidator.VALUE_BOOK_PAGES_PER_IMAGE, "", "The string entered is not a number", "Please enter an integer number");
                     isValid = false;
                     return isValid;
                 }

@@ -152,7 +152,7 @@ namespace renvedex
 				if (start.Length > 0)
 				{
 					startIndex = Utils.IndexOfString(filenames, start);
-					if (startIndex == -1)
+					if (startIndex == Utils.INDEX_NOTFOUND)
 					{
 						errorMessage = "The file specified as START of conversion interval not found in files list";
 						howToFix = "Please specify another file as conversion interval start or clear the conversion interval";
@@ -165,7 +165,7 @@ namespace renvedex
 				if (end.Length > 0)
 				{
 					endIndex = Utils.IndexOfString(filenames, end);
-					if (endIndex == -1)
+					if (endIndex == Utils.INDEX_NOTFOUND)
 					{
 						errorMessage = "The file specified as END of conversion interval not found in files list";
 						howToFix = "Please specify another file as conversion interval END or clear the conversion interval";
@@ -347,7 +347,7 @@ namespace renvedex
 	public class TextZoomValidator : IntervalValidator
 	{
 		public TextZoomValidator(GetIntValidationDataHandler getValidationData)
-			: base(getValidationData, 1, 1000, "Text zoom percents")
+			: base(getValidationData, ValidValues.MinTextZoomPercents, ValidValues.MaxTextZoomPercents, "Text zoom percents")
 		{
 		}
 	}
@@ -355,7 +355,7 @@ namespace renvedex
 	public class PcDisplaySizeWidthMmValidator : IntervalValidator
 	{
 		public PcDisplaySizeWidthMmValidator(GetIntValidationDataHandler getValidationData)
-			: base(getValidationData, 10, 10000, "PC display size width mm")
+			: base(getValidationData, ValidValues.MinDispMm, ValidValues.MaxDispMm, "PC display size width mm")
 		{
 		}
 	}
@@ -363,7 +363,7 @@ namespace renvedex
 	public class PcDisplaySizeHeightMmValidator : IntervalValidator
 	{
 		public PcDisplaySizeHeightMmValidator(GetIntValidationDataHandler getValidationData)
-			: base(getValidationData, 10, 10000, "PC display size heigth mm")
+			: base(getValidationData, ValidValues.MinDispMm, ValidValues.MaxDispMm, "PC display size heigth mm")
 		{
 		}
 	}
@@ -371,7 +371,7 @@ namespace renvedex
 	public class TargetDisplaySizeWidthMmValidator : IntervalValidator
 	{
 		public TargetDisplaySizeWidthMmValidator(GetIntValidationDataHandler getValidationData)
-			: base(getValidationData, 10, 10000, "Target display size width mm")
+			: base(getValidationData, ValidValues.MinDispMm, ValidValues.MaxDispMm, "Target display size width mm")
 		{
 		}
 	}
@@ -379,7 +379,7 @@ namespace renvedex
 	public class TargetDisplaySizeHeightMmValidator : IntervalValidator
 	{
 		public TargetDisplaySizeHeightMmValidator(GetIntValidationDataHandler getValidationData)
-			: base(getValidationData, 10, 10000, "Target display size height mm")
+			: base(getValidationData, ValidValues.MinDispMm, ValidValues.MaxDispMm, "Target display size height mm")
 		{
 		}
 	}
@@ -387,7 +387,7 @@ namespace renvedex
 	public class TargetDisplaySizeWidthPxValidator : IntervalValidator
 	{
 		public TargetDisplaySizeWidthPxValidator(GetIntValidationDataHandler getValidationData)
-			: base(getValidationData, 10, 10000, "Target display size width pixels")
+			: base(getValidationData, ValidValues.MinDispPx, ValidValues.MaxDispPx, "Target display size width pixels")
 		{
 		}
 	}
@@ -395,7 +395,7 @@ namespace renvedex
 	public class TargetDisplaySizeHeightPxValidator : IntervalValidator
 	{
 		public TargetDisplaySizeHeightPxValidator(GetIntValidationDataHandler getValidationData)
-			: base(getValidationData, 10, 10000, "Target display size height pixels")
+			: base(getValidationData, ValidValues.MinDispPx, ValidValues.MaxDispPx, "Target display size height pixels")
 		{
 		}
 	}
@@ -414,8 +414,8 @@ namespace renvedex
 		public ImageFilterValidator(GetValidationData getValidationData)
 		{
 			_getValidationData = getValidationData;
-			_widthValidator = new IntervalValidator(GetWidth, 2, 1000, "Image filter min width mm");
-			_heightValidator = new IntervalValidator(GetHeight, 2, 1000, "Image filter min height mm");
+			_widthValidator = new IntervalValidator(GetWidth, ValidValues.MinImageFilterSizePx, ValidValues.MaxImageFilterSizePx, "Image filter min width mm");
+			_heightValidator = new IntervalValidator(GetHeight, ValidValues.MinImageFilterSizePx, ValidValues.MaxImageFilterSizePx, "Image filter min height mm");
 		}
 
 		public IIntValidator WidthValidator
@@ -629,7 +629,7 @@ namespace renvedex
 				if (firstContentPageFilename != "")
 				{
 					n = Utils.IndexOfString(filenames, firstContentPageFilename);
-					if (n == -1)
+					if (n == Utils.INDEX_NOTFOUND)
 					{
 						errorMessage = "The page image file specified as first content page is not found";
 						howToFix = "Please specify another file as first content page or clear it.";
@@ -643,7 +643,7 @@ namespace renvedex
 				if (page1Filename != "")
 				{
 					n = Utils.IndexOfString(filenames, page1Filename);
-					if (n == -1)
+					if (n == Utils.INDEX_NOTFOUND)
 					{
 						errorMessage = "The page image file specified as Page 1 is not found";
 						howToFix = "Please specify another file as Page 1 image or clear it";
@@ -653,20 +653,20 @@ namespace renvedex
 						return false;
 					}
 				}
-				else if (firstImagePageNumber < 1 || firstImagePageNumber > 10000)
+				else if (firstImagePageNumber < ValidValues.MinFirstImagePageNumber || firstImagePageNumber > ValidValues.MaxFirstImagePageNumber)
 				{
 					errorMessage = "The page number of first image is too large or too small";
-					howToFix = string.Format(howToFixTemplate, 1, 10000);
+					howToFix = string.Format(howToFixTemplate, ValidValues.MinFirstImagePageNumber, ValidValues.MaxFirstImagePageNumber);
 					errorSubject = "First image page number";
 					isValid = false;
 					errorItem = VALUE_FIRST_IMAGE_PAGE_NUMBER;
 					return false;
 				}
 
-				if (bookPagesPerImage < 1 || bookPagesPerImage > 20)
+				if (bookPagesPerImage < ValidValues.MinPagesPerImage || bookPagesPerImage > ValidValues.MaxPagesPerImage)
 				{
 					errorMessage = "The number of pages per image is too large or too small";
-					howToFix = string.Format(howToFixTemplate, 1, 20);
+					howToFix = string.Format(howToFixTemplate, ValidValues.MinPagesPerImage, ValidValues.MaxPagesPerImage);
 					errorSubject = "Book pages per image";
 					isValid = false;
 					errorItem = VALUE_BOOK_PAGES_PER_IMAGE;
