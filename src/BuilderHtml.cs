@@ -449,9 +449,9 @@ namespace renvedex
             {
                 string htmlGotoPageDetailTemplate = Utils.GetHtmlGotoPageDetailTemplate();
 
-                int tempint = (int)Math.Sqrt(numOfPagesPerCell);
-                cellWidth = tdisp.WidthPixels / tempint;
-                cellHeight = tdisp.HeightPixels / tempint;
+                int numOfDetailCells = (int)Math.Sqrt(numOfPagesPerCell);
+                cellWidth = tdisp.WidthPixels / numOfDetailCells;
+                cellHeight = tdisp.HeightPixels / numOfDetailCells;
                 // this is because there are 16 squares (cells) on the main page, and every square is further subdivided into 16.
                 htmlGotoPageDetailTemplate = htmlGotoPageDetailTemplate.Replace(Constants.HtmlGotoPageCellWidthPlaceholder,cellWidth.ToString());
                 htmlGotoPageDetailTemplate = htmlGotoPageDetailTemplate.Replace(Constants.HtmlGotoPageCellHeightPlaceholder, cellHeight.ToString());
@@ -462,7 +462,7 @@ namespace renvedex
       
                 string absolutePathToDetailHtml = Path.Combine(Utils.GetOutputFolder(stateData, this), Utils.GetHtmlGotoPageDetailFilename(cellIdx));
 
-                VisitCellsRotated(tempint, stateData.Page3_RotationAngleCCWPositive,
+                VisitCellsRotated(numOfDetailCells, stateData.Page3_RotationAngleCCWPositive,
                     delegate(int oneBazedIterationNumber, int xPosition, int yPosition, int lineScanNumber)
                     {
                         string xPageScan = "__" + lineScanNumber.ToString() + "__";

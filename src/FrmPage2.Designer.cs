@@ -42,7 +42,7 @@ namespace renvedex
             this.grpConversionInterval = new System.Windows.Forms.GroupBox();
             this.btnClearConversionInterval = new System.Windows.Forms.Button();
             this.btnSetFinishProcessingFilename = new System.Windows.Forms.Button();
-            this.btnContentSetFirstContentPageImage = new System.Windows.Forms.Button();
+            this.btnSetStartProcessingFilename = new System.Windows.Forms.Button();
             this.label3 = new System.Windows.Forms.Label();
             this.tbFinishProcessingFilename = new System.Windows.Forms.TextBox();
             this.label2 = new System.Windows.Forms.Label();
@@ -150,7 +150,7 @@ namespace renvedex
             // 
             this.grpConversionInterval.Controls.Add(this.btnClearConversionInterval);
             this.grpConversionInterval.Controls.Add(this.btnSetFinishProcessingFilename);
-            this.grpConversionInterval.Controls.Add(this.btnContentSetFirstContentPageImage);
+            this.grpConversionInterval.Controls.Add(this.btnSetStartProcessingFilename);
             this.grpConversionInterval.Controls.Add(this.label3);
             this.grpConversionInterval.Controls.Add(this.tbFinishProcessingFilename);
             this.grpConversionInterval.Controls.Add(this.label2);
@@ -182,15 +182,15 @@ namespace renvedex
             this.btnSetFinishProcessingFilename.UseVisualStyleBackColor = true;
             this.btnSetFinishProcessingFilename.Click += new System.EventHandler(this.btnSetFinishProcessingFilename_Click);
             // 
-            // btnContentSetFirstContentPageImage
+            // btnSetStartProcessingFilename
             // 
-            this.btnContentSetFirstContentPageImage.Location = new System.Drawing.Point(109, 41);
-            this.btnContentSetFirstContentPageImage.Name = "btnContentSetFirstContentPageImage";
-            this.btnContentSetFirstContentPageImage.Size = new System.Drawing.Size(36, 23);
-            this.btnContentSetFirstContentPageImage.TabIndex = 25;
-            this.btnContentSetFirstContentPageImage.Text = "<<";
-            this.btnContentSetFirstContentPageImage.UseVisualStyleBackColor = true;
-            this.btnContentSetFirstContentPageImage.Click += new System.EventHandler(this.btnContentSetFirstContentPageImage_Click);
+            this.btnSetStartProcessingFilename.Location = new System.Drawing.Point(109, 41);
+            this.btnSetStartProcessingFilename.Name = "btnSetStartProcessingFilename";
+            this.btnSetStartProcessingFilename.Size = new System.Drawing.Size(36, 23);
+            this.btnSetStartProcessingFilename.TabIndex = 25;
+            this.btnSetStartProcessingFilename.Text = "<<";
+            this.btnSetStartProcessingFilename.UseVisualStyleBackColor = true;
+            this.btnSetStartProcessingFilename.Click += new System.EventHandler(this.btnSetStartProcessingFilename_Click);
             // 
             // label3
             // 
@@ -291,7 +291,7 @@ namespace renvedex
         private System.Windows.Forms.Label label3;
         private System.Windows.Forms.TextBox tbFinishProcessingFilename;
         private System.Windows.Forms.Button btnSetFinishProcessingFilename;
-        private System.Windows.Forms.Button btnContentSetFirstContentPageImage;
+        private System.Windows.Forms.Button btnSetStartProcessingFilename;
         private System.Windows.Forms.Button btnClearConversionInterval;
         private System.Windows.Forms.ErrorProvider errConversionInterval;
         private System.Windows.Forms.ErrorProvider errFilesList;

@@ -141,7 +141,7 @@ namespace renvedex
             }
         }
 
-        private void btnContentSetFirstContentPageImage_Click(object sender, EventArgs e)
+        private void btnSetStartProcessingFilename_Click(object sender, EventArgs e)
         {
             if (ifpFilesPreview.SelectedFile.Length == 0)
             {

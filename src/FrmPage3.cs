@@ -165,12 +165,12 @@ public class FrmPage3: FrmBase {
 		_valueTextZoom = new UIValue<int>(Defaults.Init_Page3_TextGrowPercents, new ValidatorTextboxInt(tbTextZoom, errorProvider, new TextZoomValidator(null)));
 		_validators.AddValidator(_valueTextZoom);
 
-		_validators.AddValidator(new Validator_Page3_Margins(MarginValid, errorProvider, tbMargins));
+		_validators.AddValidator(new Validator_Page3_Margins(GetMarginsData, errorProvider, tbMargins));
 
 		_validators.AddValidator(new Validator_Page3_ImageFilter(cbEnableImageFilter, tbImageFilterWidth, tbImageFilterHeight, errorProvider));
 	}
 
-	private void MarginValid(out string marginsStr, out DisplayInfo rotatedTargetDisplay) {
+	private void GetMarginsData(out string marginsStr, out DisplayInfo rotatedTargetDisplay) {
 		marginsStr = tbMargins.Text;
 		rotatedTargetDisplay = Utils.RotateDisplay(TargetDisplay, TargetRotationAngleCCWPositive);
 	}
@@ -590,8 +590,8 @@ public class FrmPage3: FrmBase {
 	private void tabMain_SelectedIndexChanged(object sender, EventArgs e) {
 		if (tabMain.SelectedIndex == 2) {
 			Renderer.InfoRender renderParamsFromUI;
-			bool valid = RenderedResultIsInvalid(out renderParamsFromUI);
-			if (valid) {
+			bool invalid = RenderedResultIsInvalid(out renderParamsFromUI);
+			if (invalid) {
 				_calculating = true;
 				// need to render?
 				Renderer r = new Renderer();

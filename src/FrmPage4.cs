@@ -37,13 +37,13 @@ namespace renvedex
         private System.Windows.Forms.TextBox tbHtmlFirstImagePrintedPageNumber;
         private System.Windows.Forms.Label label5;
         private ImageFilesPreview ifpFilesPreview;
-        private System.Windows.Forms.Button btnContentSetFirstContentPage1Image;
+        private System.Windows.Forms.Button btnContentSetPage1Image;
         private System.Windows.Forms.Button btnContentSetFirstContentPageImage;
         private System.Windows.Forms.ErrorProvider errorProvider;
         private System.Windows.Forms.Label lblOutputFolder;
         private System.Windows.Forms.Button btnContentClearPage1Image;
         private System.Windows.Forms.Button btnContentClearFirstContentPage;
-        private System.Windows.Forms.TabPage tbDjvu;
+        private System.Windows.Forms.TabPage tpDjvu;
         private System.Windows.Forms.CheckBox cbDjvu;
         private System.Windows.Forms.Button btnBrowseDjvuLibreDirectory;
         private System.Windows.Forms.TextBox tbDjvuLibrePath;
@@ -146,7 +146,7 @@ namespace renvedex
             this.groupBox2 = new System.Windows.Forms.GroupBox();
             this.btnContentClearPage1Image = new System.Windows.Forms.Button();
             this.btnContentClearFirstContentPage = new System.Windows.Forms.Button();
-            this.btnContentSetFirstContentPage1Image = new System.Windows.Forms.Button();
+            this.btnContentSetPage1Image = new System.Windows.Forms.Button();
             this.btnContentSetFirstContentPageImage = new System.Windows.Forms.Button();
             this.ifpFilesPreview = new ImageFilesPreview();
             this.tbHtmlFirstImagePrintedPageNumber = new System.Windows.Forms.TextBox();
@@ -158,7 +158,7 @@ namespace renvedex
             this.label3 = new System.Windows.Forms.Label();
             this.label2 = new System.Windows.Forms.Label();
             this.tpPdf = new System.Windows.Forms.TabPage();
-            this.tbDjvu = new System.Windows.Forms.TabPage();
+            this.tpDjvu = new System.Windows.Forms.TabPage();
             this.linkDjvuLibre = new System.Windows.Forms.LinkLabel();
             label1 = new System.Windows.Forms.Label();
             this.btnBrowseDjvuLibreDirectory = new System.Windows.Forms.Button();
@@ -171,7 +171,7 @@ namespace renvedex
             this.tpHtml.SuspendLayout();
             this.groupBox2.SuspendLayout();
             this.tpPdf.SuspendLayout();
-            this.tbDjvu.SuspendLayout();
+            this.tpDjvu.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.errorProvider)).BeginInit();
             this.SuspendLayout();
             // 
@@ -274,7 +274,7 @@ namespace renvedex
                         | System.Windows.Forms.AnchorStyles.Right)));
             this.tabMain.Controls.Add(this.tpHtml);
             this.tabMain.Controls.Add(this.tpPdf);
-            this.tabMain.Controls.Add(this.tbDjvu);
+            this.tabMain.Controls.Add(this.tpDjvu);
             this.tabMain.Location = new System.Drawing.Point(12, 99);
             this.tabMain.Name = "tabMain";
             this.tabMain.SelectedIndex = 0;
@@ -296,7 +296,7 @@ namespace renvedex
             // 
             this.groupBox2.Controls.Add(this.btnContentClearPage1Image);
             this.groupBox2.Controls.Add(this.btnContentClearFirstContentPage);
-            this.groupBox2.Controls.Add(this.btnContentSetFirstContentPage1Image);
+            this.groupBox2.Controls.Add(this.btnContentSetPage1Image);
             this.groupBox2.Controls.Add(this.btnContentSetFirstContentPageImage);
             this.groupBox2.Controls.Add(this.ifpFilesPreview);
             this.groupBox2.Controls.Add(this.tbHtmlFirstImagePrintedPageNumber);
@@ -335,15 +335,15 @@ namespace renvedex
             this.btnContentClearFirstContentPage.UseVisualStyleBackColor = true;
             this.btnContentClearFirstContentPage.Click += new System.EventHandler(this.btnContentClearFirstContentPage_Click);
             // 
-            // btnContentSetFirstContentPage1Image
+            // btnContentSetPage1Image
             // 
-            this.btnContentSetFirstContentPage1Image.Location = new System.Drawing.Point(151, 140);
-            this.btnContentSetFirstContentPage1Image.Name = "btnContentSetFirstContentPage1Image";
-            this.btnContentSetFirstContentPage1Image.Size = new System.Drawing.Size(36, 23);
-            this.btnContentSetFirstContentPage1Image.TabIndex = 10;
-            this.btnContentSetFirstContentPage1Image.Text = "<<";
-            this.btnContentSetFirstContentPage1Image.UseVisualStyleBackColor = true;
-            this.btnContentSetFirstContentPage1Image.Click += new System.EventHandler(this.btnContentSetFirstContentPage1Image_Click);
+            this.btnContentSetPage1Image.Location = new System.Drawing.Point(151, 140);
+            this.btnContentSetPage1Image.Name = "btnContentSetPage1Image";
+            this.btnContentSetPage1Image.Size = new System.Drawing.Size(36, 23);
+            this.btnContentSetPage1Image.TabIndex = 10;
+            this.btnContentSetPage1Image.Text = "<<";
+            this.btnContentSetPage1Image.UseVisualStyleBackColor = true;
+            this.btnContentSetPage1Image.Click += new System.EventHandler(this.btnContentSetPage1Image_Click);
             // 
             // btnContentSetFirstContentPageImage
             // 
@@ -450,19 +450,19 @@ namespace renvedex
             this.tpPdf.Text = "PDF settings";
             this.tpPdf.UseVisualStyleBackColor = true;
             // 
-            // tbDjvu
+            // tpDjvu
             // 
-            this.tbDjvu.Controls.Add(this.linkDjvuLibre);
-            this.tbDjvu.Controls.Add(label1);
-            this.tbDjvu.Controls.Add(this.btnBrowseDjvuLibreDirectory);
-            this.tbDjvu.Controls.Add(this.tbDjvuLibrePath);
-            this.tbDjvu.Location = new System.Drawing.Point(4, 22);
-            this.tbDjvu.Name = "tbDjvu";
-            this.tbDjvu.Padding = new System.Windows.Forms.Padding(3);
-            this.tbDjvu.Size = new System.Drawing.Size(740, 388);
-            this.tbDjvu.TabIndex = 2;
-            this.tbDjvu.Text = "DjVu settings";
-            this.tbDjvu.UseVisualStyleBackColor = true;
+            this.tpDjvu.Controls.Add(this.linkDjvuLibre);
+            this.tpDjvu.Controls.Add(label1);
+            this.tpDjvu.Controls.Add(this.btnBrowseDjvuLibreDirectory);
+            this.tpDjvu.Controls.Add(this.tbDjvuLibrePath);
+            this.tpDjvu.Location = new System.Drawing.Point(4, 22);
+            this.tpDjvu.Name = "tpDjvu";
+            this.tpDjvu.Padding = new System.Windows.Forms.Padding(3);
+            this.tpDjvu.Size = new System.Drawing.Size(740, 388);
+            this.tpDjvu.TabIndex = 2;
+            this.tpDjvu.Text = "DjVu settings";
+            this.tpDjvu.UseVisualStyleBackColor = true;
             // 
             // linkDjvuLibre
             // 
@@ -567,8 +567,8 @@ namespace renvedex
             this.groupBox2.PerformLayout();
             this.tpPdf.ResumeLayout(false);
             this.tpPdf.PerformLayout();
-            this.tbDjvu.ResumeLayout(false);
-            this.tbDjvu.PerformLayout();
+            this.tpDjvu.ResumeLayout(false);
+            this.tpDjvu.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.errorProvider)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
@@ -751,7 +751,7 @@ namespace renvedex
                 SetFirstContentPageImage(s);
         }
 
-        private void btnContentSetFirstContentPage1Image_Click(object sender, EventArgs e)
+        private void btnContentSetPage1Image_Click(object sender, EventArgs e)
         {
             string s = ifpFilesPreview.SelectedFile;
             if (s.Length > 0)

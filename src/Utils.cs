@@ -1048,8 +1048,8 @@ namespace renvedex
             pinfo.ErrorDialog = false;
             pinfo.CreateNoWindow = true;
             pinfo.RedirectStandardOutput = true;
-            System.Diagnostics.Process ddw = System.Diagnostics.Process.Start(pinfo);
-            ddw.WaitForExit();
+            System.Diagnostics.Process process = System.Diagnostics.Process.Start(pinfo);
+            process.WaitForExit();
         }
 
         private static uint MAKERGB(int r, int g, int b)

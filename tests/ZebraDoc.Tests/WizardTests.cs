@@ -158,7 +158,7 @@ namespace ZebraDoc.Tests
                 Assert.True(page.ValidateData());
 
                 page.SelectedFile = pages[2];
-                Get<Button>(page, "btnContentSetFirstContentPageImage").PerformClick();
+                Get<Button>(page, "btnSetStartProcessingFilename").PerformClick();
                 page.SelectedFile = pages[0];
                 Get<Button>(page, "btnSetFinishProcessingFilename").PerformClick();
                 Assert.Equal(pages[2], page.StartProcessingPage);
