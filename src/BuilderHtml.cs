@@ -198,10 +198,6 @@ namespace renvedex
             WizardPersistStateData stateData,
             InfoPage prevPage)
         {
-            string htmlImagesFolder = Utils.GetHtmlImagesFolder(stateData, this);
-            string outputFolder = Utils.GetOutputFolder(stateData, this);
-            string contentFilename = Utils.GetContentFilename();
-
             string htmlPageTemplate = Utils.GetHtmlPageTemplate();
 
             // WE GENERATE N PAGES PER ONE ORIGINAL PDF PAGE. 
@@ -214,9 +210,6 @@ namespace renvedex
             string prevPageAbsoluteFilename = null;  // not yet generated
             string prevPageHtml = null;              // not yet generated
             string prevPageRelativeFilename = null;  // not yet generated
-
-            DisplayInfo tdisp = Utils.RotateDisplay(stateData);
-
 
             foreach (string originalPageImageFilename in page.PagesFilenames)
             {
@@ -510,9 +503,6 @@ namespace renvedex
         /// </summary>
         private void BuildPageNavigator(IEnumerable<InfoPage> pageInfos, WizardPersistStateData stateData)
         {
-
-            DisplayInfo tdisp = stateData.Page3_TargetDisplay;
-
             int scanLines = 4;
             int pagesPerScan = 64;
 

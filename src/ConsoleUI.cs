@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading;
-using renvedex;
 
 namespace renvedex
 {

@@ -701,7 +701,7 @@ public class FrmPage3: FrmBase {
 	private void UniteWordsAndSetRegions() {
 		Renderer.InfoRender renderParams;
 
-		bool invalid = RenderedResultIsInvalid(out renderParams);
+		RenderedResultIsInvalid(out renderParams);
 
 		_regions = new List<SRegion>(Segmenter.UniteWords(_regionsOriginal, renderParams));
 	}
@@ -822,8 +822,7 @@ public class FrmPage3: FrmBase {
 	}
 
 	private bool RenderedResultIsInvalid(out Renderer.InfoRender renderParamsFromUI) {
-		List<Bitmap> pages = new List<Bitmap>();
-		Bitmap bmp = ModelPageBitmap; ;
+		Bitmap bmp = ModelPageBitmap;
 		DisplayInfo modelDisp = Utils.RotateDisplay(TargetDisplay, TargetRotationAngleCCWPositive);
 
 		double wFactor;

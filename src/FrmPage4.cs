@@ -635,7 +635,6 @@ namespace renvedex
             if (!Utils.EnumStringContains(state.PersistState.StateData.Page2_PageImageFiles, _firstContentPageImage))
                 _firstContentPageImage = "";
             SetFirstContentPageImage(_firstContentPageImage);
-            string selected = state.PersistState.StateUI.Page2_SelectedFile;
         }
 
         public bool PdfProcessAsBW

@@ -109,7 +109,7 @@ namespace renvedex
           IntervalHorizSameLineMaxInOriginalPixels == p.IntervalHorizSameLineMaxInOriginalPixels &&
           IntervalHorizRelativeMinWordDistanceForLineBrankeInParagraphWidthLeft == p.IntervalHorizRelativeMinWordDistanceForLineBrankeInParagraphWidthLeft &&
           IntervalHorizRelativeMinWordDistanceForLineBrankeInParagraphWidthRight == p.IntervalHorizRelativeMinWordDistanceForLineBrankeInParagraphWidthRight &&
-          e != false &&
+          e &&
           RotationAngleCCWPositive == p.RotationAngleCCWPositive &&
           ImageFilter.Equals(p.ImageFilter) &&
           IsOriginalException == p.IsOriginalException &&
@@ -325,8 +325,8 @@ namespace renvedex
       int destRectWidth = renderParams.DestPageDims.WidthPixels - margins[0] - margins[2];
       int destRectHeight = renderParams.DestPageDims.HeightPixels - margins[1] - margins[3];
 
-      double wRectDestOrigRatio = (double)destRectWidth / (double)destRectHeight;
-      double imgBoundsWHRatio = (double)imgBoundsOnSource.Width / (double)imgBoundsOnSource.Height;
+      double wRectDestOrigRatio = (double)destRectWidth / destRectHeight;
+      double imgBoundsWHRatio = (double)imgBoundsOnSource.Width / imgBoundsOnSource.Height;
       int dx = 0;
       int dy = 0;
 
@@ -373,7 +373,6 @@ namespace renvedex
     private void RenderImages(InfoRender renderParams)
     {
       OnOperationStarted("rendering images");
-      int[] margins = GetMarginPixels(renderParams);
       
       Point[] destinationParallelogram;
       foreach (var reg in renderParams.Regions)
@@ -431,7 +430,6 @@ namespace renvedex
         }
         foreach (var word in lineWords)
         {
-          Rectangle dest = word.Destination;
           gpage.DrawImage(renderParams.OriginalPage, word.Destination, word.Source, GraphicsUnit.Pixel);
         }
       }

@@ -164,8 +164,7 @@ namespace renvedex
 
         public static void GetZoomFactorSourceToScreen(Control canvasControl, Bitmap bmp, int textZoomPercents, Size pcDispSizeMm, out double zoomPixelX, out double zoomPixelY)
         {
-            double totalZoom = 1;
-            totalZoom = textZoomPercents / 100.0;
+            double totalZoom = textZoomPercents / 100.0;
 
             Screen currScreen;
             Point pcDPI = Utils.GetScreenDpi(canvasControl, pcDispSizeMm, out currScreen);
@@ -668,7 +667,7 @@ namespace renvedex
 
         public static double Distance(Point a, Point b)
         {
-            return (double)Math.Sqrt((double)((a.X - b.X) * (a.X - b.X) + (a.Y - b.Y) * (a.Y - b.Y)));
+            return Math.Sqrt((a.X - b.X) * (a.X - b.X) + (a.Y - b.Y) * (a.Y - b.Y));
         }
 
         private static int SignedDistance(int bottomDistance1, int bottomDistance2, int topDistance1, int topDistance2)
@@ -1029,7 +1028,7 @@ namespace renvedex
         internal static void ShellExecute(string filename)
         {
             try {
-                System.Diagnostics.Process browserProcess = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(filename) { UseShellExecute = true });
+                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(filename) { UseShellExecute = true });
             }
             catch (System.Exception) {
                 // Mono starts no handler for a document or a folder: the desktop's opener on Linux

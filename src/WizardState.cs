@@ -637,8 +637,6 @@ namespace renvedex
         public void Build(IEnumerable<InfoPage> generatedPages,
             WizardPersistStateData stateData)
         {
-            double targetWidthMm = stateData.Page3_TargetDisplay.WidthMm;
-            double targetHeightMm = stateData.Page3_TargetDisplay.HeightMm;
             string folder = Utils.GetOutputFolder(stateData, this);
             if (!Directory.Exists(folder))
             {
