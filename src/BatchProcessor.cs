@@ -206,27 +206,33 @@ namespace renvedex
                 }
                 Utils.SynchronizedInvoke(OperationFinished, _syncTo, Constants.RenderingPhaseName);
             }
-            CheckStop();
-
-            int angle = stateData.Page3_RotationAngleCCWPositive;
-            DisplayInfo display = stateData.Page3_TargetDisplay;
-            for (int i = 0; i < page.PageBitmaps.Count; i++)
+            try
             {
-                string pageFile = Path.Combine(stateData.Page4_OutputFolder, Utils.GetPageImageFileName(index + 1, i + 1, ImageFormat.Bmp));
-                if (angle == 0)
+                CheckStop();
+
+                int angle = stateData.Page3_RotationAngleCCWPositive;
+                DisplayInfo display = stateData.Page3_TargetDisplay;
+                for (int i = 0; i < page.PageBitmaps.Count; i++)
                 {
-                    page.PageBitmaps[i].Save(pageFile, ImageFormat.Bmp);
-                }
-                else
-                {
-                    using (Bitmap deviceBmp = Utils.DrawBmpRotated(display.WidthPixels, display.HeightPixels, page.PageBitmaps[i], angle, false))
+                    string pageFile = Path.Combine(stateData.Page4_OutputFolder, Utils.GetPageImageFileName(index + 1, i + 1, ImageFormat.Bmp));
+                    if (angle == 0)
                     {
-                        deviceBmp.Save(pageFile, ImageFormat.Bmp);
+                        page.PageBitmaps[i].Save(pageFile, ImageFormat.Bmp);
                     }
+                    else
+                    {
+                        using (Bitmap deviceBmp = Utils.DrawBmpRotated(display.WidthPixels, display.HeightPixels, page.PageBitmaps[i], angle, false))
+                        {
+                            deviceBmp.Save(pageFile, ImageFormat.Bmp);
+                        }
+                    }
+                    page.PagesFilenames.Add(pageFile);
                 }
-                page.PagesFilenames.Add(pageFile);
             }
-            page.DisposeBitmaps();
+            finally
+            {
+                page.DisposeBitmaps();
+            }
             return page;
         }
 

@@ -119,7 +119,7 @@ namespace renvedex
 
       public override int GetHashCode()
       {
-        return base.GetHashCode();
+        return DestPageDims.WidthPixels ^ DestPageDims.HeightPixels;
       }
     }
 
@@ -247,9 +247,10 @@ namespace renvedex
 
     public void Stop()
     {
-      if (_stopEvent == null)
+      ManualResetEvent stopEvent = _stopEvent;
+      if (stopEvent == null)
         return;
-      _stopEvent.Set();
+      stopEvent.Set();
       OnOperationStarted("Finishing segmentation");
     }
 
@@ -257,8 +258,9 @@ namespace renvedex
     {
       Bitmap destPage = new Bitmap(renderParams.DestPageDims.WidthPixels, renderParams.DestPageDims.HeightPixels);
       using (Graphics g = Graphics.FromImage(destPage))
+      using (SolidBrush brush = new SolidBrush(renderParams.BackgroundColor))
       {
-        g.FillRectangle(new SolidBrush(renderParams.BackgroundColor), new Rectangle(0, 0, destPage.Width + 1, destPage.Height + 1));
+        g.FillRectangle(brush, new Rectangle(0, 0, destPage.Width + 1, destPage.Height + 1));
       }
       return destPage;
     }
@@ -308,6 +310,8 @@ namespace renvedex
         int drawX = (int)((Math.Sqrt(page.Width * page.Width + page.Height * page.Height) - size.Width) / 2);
         int drawY = 0;
         g.DrawString(drawString, drawFont, drawBrush, drawX, drawY);
+        drawFont.Dispose();
+        drawBrush.Dispose();
         g.ResetTransform();
       }
       return;
@@ -759,7 +763,7 @@ namespace renvedex
           RenderImages(renderParams);
           OnOverallProgressChanged(10);
           RenderWords(renderParams);
-          OnOverallProgressChanged(10);
+          OnOverallProgressChanged(100);
           if (renderParams.IsRenderOverview)
           {
             RenderPageOverview(renderParams);
@@ -874,8 +878,8 @@ namespace renvedex
       var repColor = new Color[] {Color.Red, Color.Orange, Color.Yellow, Color.Green, Color.Cyan, Color.Blue, Color.Violet};
 
       using (Graphics g = Graphics.FromImage(destPage))
+      using (SolidBrush b = new SolidBrush(Color.FromArgb(40, 0xFF, 0, 0)))
       {
-        SolidBrush b = new SolidBrush(Color.FromArgb(40, 0xFF, 0, 0));
         int pageIndex = 0;
         foreach (List<SRegion> pageRegions in _pagesRegions)
         {

@@ -288,7 +288,7 @@ namespace renvedex
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return MinTargetWidthPixels ^ MinTargetHeightPixels;
         }
 
         public bool IsPassed(SRegion rgn, Bitmap origininalPageBmp, double pixelZoomX, double pixelZoomY)

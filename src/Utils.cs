@@ -499,9 +499,9 @@ namespace renvedex
 
         public static void LoadRegions(string fileName, List<SRegion> regions)
         {
-            XmlReader xmlReader = XmlReader.Create(fileName);
             XmlDocument xmlDoc = new XmlDocument();
-            xmlDoc.Load(xmlReader);
+            using (XmlReader xmlReader = XmlReader.Create(fileName))
+                xmlDoc.Load(xmlReader);
 
             XmlNode regionsNode = xmlDoc.GetElementsByTagName("regions")[0];
             if (regionsNode != null) {
@@ -561,8 +561,6 @@ namespace renvedex
                     regions.Add(new SRegion(new Rectangle(x, y, width, height), regionType, readingOrder, null));
                 }
             }
-
-            xmlReader.Close();
 
             BindNextAndParents(regions);
         }
@@ -1048,6 +1046,7 @@ namespace renvedex
             pinfo.CreateNoWindow = true;
             pinfo.RedirectStandardOutput = true;
             System.Diagnostics.Process process = System.Diagnostics.Process.Start(pinfo);
+            process.StandardOutput.ReadToEnd();
             process.WaitForExit();
         }
 
