@@ -196,7 +196,7 @@ public class FrmPage3: FrmBase {
 			_pageModelFileName = value;
 			tbPageModelFile.Text = new FileInfo(value).Name;
 
-			Bitmap bmp = (System.Drawing.Bitmap)Image.FromFile(value);
+			Bitmap bmp = (System.Drawing.Bitmap)Image.FromStream(new MemoryStream(File.ReadAllBytes(value)));
 			Utils.BitmapInfo bi = Utils.GetBitmapInfo(bmp);
 			lblOriginalWidthPx.Text = bi.Width.ToString() + " px";
 			lblOriginalWidthMm.Text = bi.WidthMm.ToString() + " mm";
@@ -207,7 +207,9 @@ public class FrmPage3: FrmBase {
 			lblOriginalYDpi.Text = bi.YDpi.ToString() + " dpi";
 
 			lblOriginalColorInfo.Text = bi.PixelFormatStr;
+			Image old = pbPreviewOriginal.Image;
 			pbPreviewOriginal.Image = bmp;
+			if (old != null) old.Dispose();
 		}
 	}
 
@@ -248,9 +250,9 @@ public class FrmPage3: FrmBase {
 				case 90: cmbTargetRotationAngle.SelectedIndex = 1; break;
 				case 180: cmbTargetRotationAngle.SelectedIndex = 2; break;
 				case 270: cmbTargetRotationAngle.SelectedIndex = 3; break;
-				case -90: cmbTargetRotationAngle.SelectedIndex = 4; break;
-				case -180: cmbTargetRotationAngle.SelectedIndex = 5; break;
-				case -270: cmbTargetRotationAngle.SelectedIndex = 6; break;
+				case -90: cmbTargetRotationAngle.SelectedIndex = 3; break;
+				case -180: cmbTargetRotationAngle.SelectedIndex = 2; break;
+				case -270: cmbTargetRotationAngle.SelectedIndex = 1; break;
 				default: break;
 			}
 		}
@@ -448,7 +450,7 @@ public class FrmPage3: FrmBase {
 		rect.Y += mPixels[1];
 		rect.Width = w - mPixels[0] - mPixels[2];
 		rect.Height = h - mPixels[1] - mPixels[3];
-		g.DrawRectangle(new Pen(Color.Black, 1), rect);
+		g.DrawRectangle(Pens.Black, rect);
 	}
 
 	private Rectangle GetPhysicalRectOnScreen(
@@ -475,6 +477,9 @@ public class FrmPage3: FrmBase {
 	}
 
 	private void UpdatePageImage() {
+		Image old = pbPreviewResult.Image;
+		pbPreviewResult.Image = null;
+		if (old != null) old.Dispose();
 		if (cmbPage.SelectedIndex < 0) {
 			pbPreviewResult.Image = null;
 			return;
@@ -673,6 +678,8 @@ public class FrmPage3: FrmBase {
 		_renderResults = rendererParams;
 		int pagesCount = rendererParams.GeneratedPage.PageBitmaps.Count;
 		if (pagesCount > 0) {
+			foreach (Utils.NamedBitmap nb in cmbPage.Items)
+				nb.Bmp.Dispose();
 			cmbPage.Items.Clear();
 			for (int i = 0; i < pagesCount; i++) {
 				cmbPage.Items.Add(new Utils.NamedBitmap("Page " + (i + 1).ToString(), rendererParams.GeneratedPage.PageBitmaps[i]));

@@ -741,6 +741,7 @@ namespace renvedex
                 fd.SelectedPath = tbFolder.Text;
             if (DialogResult.OK == fd.ShowDialog(this))
                 tbFolder.Text = fd.SelectedPath;
+            fd.Dispose();
         }
 
         private void btnContentSetFirstContentPageImage_Click(object sender, EventArgs e)
@@ -776,6 +777,7 @@ namespace renvedex
                 fd.SelectedPath = tbDjvuLibrePath.Text;
             if (DialogResult.OK == fd.ShowDialog(this))
                 tbDjvuLibrePath.Text = fd.SelectedPath;
+            fd.Dispose();
         }
 
         private void linkDjvuLibre_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)

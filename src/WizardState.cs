@@ -446,7 +446,10 @@ namespace renvedex
                         break;
                 }
             }
-            StopValidation();
+            if (!e.Cancel)
+            {
+                StopValidation();
+            }
 
             Form frmActive = (Form)sender;
             SavePageState(frmActive);
@@ -546,8 +549,8 @@ namespace renvedex
             System.Windows.Forms.Screen scr =
                 System.Windows.Forms.Screen.FromControl(frm);
             frm.Location = new Point(
-                (scr.Bounds.Width - frm.Width) / 2,
-                (scr.Bounds.Height - frm.Height) / 2);
+                scr.Bounds.Left + (scr.Bounds.Width - frm.Width) / 2,
+                scr.Bounds.Top + (scr.Bounds.Height - frm.Height) / 2);
         }
 
         public static bool IsRegistered()
