@@ -94,7 +94,7 @@ namespace renvedex
 
         protected virtual bool InternalValidate(bool showError)
         {
-            bool isValid = true;
+            bool isValid = false;
             try
             {
                 isValid = _validator.Validate(this);
@@ -137,7 +137,7 @@ namespace renvedex
 
         protected override bool InternalValidate(bool showError)
         {
-            bool isValid = true;
+            bool isValid = false;
 
             try
             {

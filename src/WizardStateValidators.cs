@@ -460,7 +460,7 @@ namespace renvedex
 			}
 			finally
 			{
-				if (showError && !isValid)
+				if (showError && !isValid && errorMessage.Length > 0)
 				{
 					_log.ShowError(0, errorSubject, errorMessage, howToFix);
 				}
@@ -528,8 +528,12 @@ namespace renvedex
 				System.IO.DirectoryInfo dirInfo;
 				try
 				{
-					dirInfo = System.IO.Directory.CreateDirectory(directory);
-					dirInfo.Delete();
+					// the topmost folder that doesn't exist yet holds all that CreateDirectory makes: it is deleted with them
+					dirInfo = new System.IO.DirectoryInfo(directory);
+					while (dirInfo.Parent != null && !dirInfo.Parent.Exists)
+						dirInfo = dirInfo.Parent;
+					System.IO.Directory.CreateDirectory(directory);
+					dirInfo.Delete(true);
 					isValid = true;
 					return isValid;
 				}
